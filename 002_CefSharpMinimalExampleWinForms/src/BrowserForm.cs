@@ -7,6 +7,7 @@ namespace CefSharp.MinimalExample.WinForms
     using System.Threading.Tasks;
     using WinHttp;
     using System.Text.RegularExpressions;
+    using CefSharp.Example;
 
     public partial class BrowserForm : Form
     {
@@ -547,21 +548,6 @@ namespace CefSharp.MinimalExample.WinForms
             {
                 browser.GetMainFrame().ExecuteJavaScriptAsync("document.getElementById('gvDanhSachHoSo_DXPagerBottom_PSB').onmousedown()", "about:blank", 1);
                 browser.GetMainFrame().ExecuteJavaScriptAsync("document.getElementById('gvDanhSachHoSo_DXPagerBottom_PSP_DXI0_').click()", "about:blank", 1);
-            }
-        }
-
-        public class RenderProcessMessageHandler : IRenderProcessMessageHandler
-        {
-            void IRenderProcessMessageHandler.OnContextCreated(IWebBrowser browserControl, IBrowser browser, IFrame frame)
-            {
-            }
-
-            public void OnContextReleased(IWebBrowser browserControl, IBrowser browser, IFrame frame)
-            {
-            }
-
-            public void OnFocusedNodeChanged(IWebBrowser browserControl, IBrowser browser, IFrame frame, IDomNode node)
-            {
             }
         }
     }
