@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using Raltefen.Desktop.Browser.Utils;
-using Raltefen.Desktop.Browser.Browser.REST;
 using Raltefen.Desktop.Browser.Browser.Handlers;
 using Raltefen.Desktop.Browser.Properties;
 using CefSharp;

@@ -134,7 +134,7 @@ namespace CefSharp.Internals
                 {
                     Address = page.Url;
                     source = page.Text ?? "";
-                    if (addToHistory)
+                    if (addToHistory && (historyIndex < 0 || history[historyIndex] != page.Url))
                     {
                         history.RemoveRange(historyIndex + 1, history.Count - historyIndex - 1);
                         history.Add(page.Url);
