@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -62,6 +65,38 @@ namespace Browsers.Tests
                 Assert.True(DateTime.UtcNow < deadline, "timed out waiting");
                 Thread.Sleep(50);
             }
+        }
+    }
+
+    /// <summary>
+    /// Answers the message boxes that open on the UI thread, noting their texts.
+    /// </summary>
+    public sealed class MessageBoxes : IDisposable
+    {
+        private readonly System.Windows.Forms.Timer timer;
+        private readonly HashSet<Form> answered = new HashSet<Form>();
+        public readonly List<string> Texts = new List<string>();
+
+        public MessageBoxes()
+        {
+            Answer = DialogResult.OK;
+            timer = Ui.Invoke(() => new System.Windows.Forms.Timer { Interval = 100 });
+            timer.Tick += (sender, args) =>
+            {
+                foreach (var box in Application.OpenForms.Cast<Form>().Where(form => form.GetType().Name == "MessageBoxForm" && answered.Add(form)).ToList())
+                {
+                    Texts.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+                    box.DialogResult = Answer;
+                }
+            };
+            Ui.Invoke(timer.Start);
+        }
+
+        public DialogResult Answer { get; set; }
+
+        public void Dispose()
+        {
+            Ui.Invoke(timer.Dispose);
         }
     }
 

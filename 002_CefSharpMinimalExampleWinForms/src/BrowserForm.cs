@@ -12,6 +12,8 @@ namespace CefSharp.MinimalExample.WinForms
     public partial class BrowserForm : Form
     {
         private readonly ChromiumWebBrowser browser;
+        // The portal's address, from the program's settings.
+        private readonly string portal = Properties.Settings.Default.PortalAddress;
          public bool IsActive = false;
 
         public int InfoCount = 0;
@@ -21,7 +23,7 @@ namespace CefSharp.MinimalExample.WinForms
             Text = "CefSharp";
             WindowState = FormWindowState.Maximized;
 
-            browser = new ChromiumWebBrowser("gdbhyt.baohiemxahoi.gov.vn");
+            browser = new ChromiumWebBrowser(portal);
 
             toolStripContainer.ContentPanel.Controls.Add(browser);
             browser.LoadingStateChanged += OnLoadingStateChanged;
@@ -75,7 +77,7 @@ namespace CefSharp.MinimalExample.WinForms
         {
             // The page-size radios only act on the record list page, so they are enabled just
             // there.
-            if (args.Address == "https://gdbhyt.baohiemxahoi.gov.vn/DanhSachHSKCB/Index")
+            if (args.Address == portal + "/DanhSachHSKCB/Index")
             {
                 IsActive = true;
                 // AddressChanged is not raised on the WinForms UI thread, so control changes go
@@ -88,10 +90,10 @@ namespace CefSharp.MinimalExample.WinForms
             }
             else
             {
-                if (args.Address == "https://gdbhyt.baohiemxahoi.gov.vn/DashboardXml1")
+                if (args.Address == portal + "/DashboardXml1")
                 {
                     // The dashboard is skipped by loading the record list directly.
-                    browser.GetMainFrame().LoadUrl("https://gdbhyt.baohiemxahoi.gov.vn/DanhSachHSKCB/Index");
+                    browser.GetMainFrame().LoadUrl(portal + "/DanhSachHSKCB/Index");
                 }
                 // IsActive is never set back to false. Once the list page has been seen, every
                 // later address disables the radios.
@@ -206,7 +208,7 @@ namespace CefSharp.MinimalExample.WinForms
                         DialogResult r1 = MessageBox.Show("Không tìm thấy lỗi trên hồ sơ\n\r Bạn có muốn tiếp tục XÓA hồ sơ này không?", "Cảnh báo", MessageBoxButtons.OKCancel);
                         if (r1 == DialogResult.OK)
                         {
-                            Boolean kq = XoaHs(ID);
+                            Boolean kq = XoaHs2(ID);
                             if (kq)
                             {
                                 Msgbox("Xóa Thành Công");
@@ -364,7 +366,7 @@ namespace CefSharp.MinimalExample.WinForms
             // "&amp" suffix, so both are cut off here. For example, "MaHS=123&amp" has length 12,
             // and Substring(5, 3) gives "123". A value shorter than 9 characters throws.
             ID = ID.Substring(5, ID.Length - 9);
-            string url = "https://gdbhyt.baohiemxahoi.gov.vn/DanhSachHSKCB/PopupLoiHSPartial?&DXCallbackName=PopupLoiHS&DXCallbackArgument=c0%3A-1%3B%5Bobject+Object%5D&ID=" + ID + "&windowIndex=-1";
+            string url = portal + "/DanhSachHSKCB/PopupLoiHSPartial?&DXCallbackName=PopupLoiHS&DXCallbackArgument=c0%3A-1%3B%5Bobject+Object%5D&ID=" + ID + "&windowIndex=-1";
 
             // The last argument false makes Send synchronous. The UI is frozen for the whole round
             // trip.
@@ -405,7 +407,7 @@ namespace CefSharp.MinimalExample.WinForms
             WinHttp.WinHttpRequest _Request = new WinHttp.WinHttpRequest();
 
             // Unlike GetLoi, the ID is used exactly as typed into HS_ID, with no trimming.
-            string url = "https://gdbhyt.baohiemxahoi.gov.vn/DanhSachHSKCB/PopupLoiHSPartial?&DXCallbackName=PopupLoiHS&DXCallbackArgument=c0%3A-1%3B%5Bobject+Object%5D&ID=" + ID + "&windowIndex=-1";
+            string url = portal + "/DanhSachHSKCB/PopupLoiHSPartial?&DXCallbackName=PopupLoiHS&DXCallbackArgument=c0%3A-1%3B%5Bobject+Object%5D&ID=" + ID + "&windowIndex=-1";
 
             _Request.Open("POST", url, false);
             _Request.SetRequestHeader("Cookie", tqlc.Substring(0, tqlc.Length - 2));
@@ -440,7 +442,7 @@ namespace CefSharp.MinimalExample.WinForms
             // This trims the same way as GetLoi. The ID must be a full regex match value, not a
             // bare ID.
             ID = ID.Substring(5, ID.Length - 9);
-            string url = "https://gdbhyt.baohiemxahoi.gov.vn/DanhSachHSKCB/DeleteHS?Id=" + ID;
+            string url = portal + "/DanhSachHSKCB/DeleteHS?Id=" + ID;
 
             _Request.Open("POST", url, false);
             _Request.SetRequestHeader("Cookie", tqlc.Substring(0, tqlc.Length - 2));
@@ -472,7 +474,7 @@ namespace CefSharp.MinimalExample.WinForms
 
            
             // The ID is used as typed, so it must already be the bare record ID.
-            string url = "https://gdbhyt.baohiemxahoi.gov.vn/DanhSachHSKCB/DeleteHS?Id=" + ID;
+            string url = portal + "/DanhSachHSKCB/DeleteHS?Id=" + ID;
 
             _Request.Open("POST", url, false);
             _Request.SetRequestHeader("Cookie", tqlc.Substring(0, tqlc.Length - 2));

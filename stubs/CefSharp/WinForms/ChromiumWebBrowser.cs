@@ -27,6 +27,7 @@ namespace CefSharp.WinForms
         {
             core = new BrowserCore(this);
             Address = address;
+            Dock = DockStyle.Fill;
             SetStyle(ControlStyles.Selectable | ControlStyles.ResizeRedraw, true);
         }
 
