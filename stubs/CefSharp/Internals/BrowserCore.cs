@@ -43,11 +43,17 @@ namespace CefSharp.Internals
     {
         private const string CurrentFolderPrefix = "file:///./";
 
+        /// <summary>
+        /// The engine raises every browser's events from one thread, one after another.
+        /// </summary>
+        private static readonly object EngineThread = new object();
+
         private readonly IWebBrowser owner;
         private readonly object sync = new object();
         private readonly List<string> history = new List<string>();
         private int historyIndex = -1;
         private int navigation;
+        private bool stopped;
         private string source = "";
         private Form devTools;
 
@@ -79,13 +85,21 @@ namespace CefSharp.Internals
         internal Task<LoadUrlAsyncResponse> Navigate(string url, bool addToHistory)
         {
             int id;
-            lock (sync) id = ++navigation;
+            lock (sync)
+            {
+                if (stopped) throw new ObjectDisposedException("ChromiumWebBrowser");
+                id = ++navigation;
+            }
             return Task.Run(() => Load(id, url, addToHistory));
         }
 
         internal void Stop()
         {
-            lock (sync) navigation++;
+            lock (sync)
+            {
+                stopped = true;
+                navigation++;
+            }
             CloseDevTools();
         }
 
@@ -117,10 +131,21 @@ namespace CefSharp.Internals
             lock (sync) return id == navigation;
         }
 
+        /// <summary>
+        /// Raises an event of the navigation while it is the current one.
+        /// </summary>
+        private void Raise(int id, Action raise)
+        {
+            lock (EngineThread)
+            {
+                if (IsCurrent(id)) raise();
+            }
+        }
+
         private LoadUrlAsyncResponse Load(int id, string url, bool addToHistory)
         {
             if (url.IndexOf(':') < 0) url = "http://" + url;
-            Events.OnLoadingStateChange(new LoadingStateChangedEventArgs(CanGoBack, CanGoForward, true));
+            Raise(id, () => Events.OnLoadingStateChange(new LoadingStateChangedEventArgs(CanGoBack, CanGoForward, true)));
             var page = url.StartsWith("file:", StringComparison.OrdinalIgnoreCase) ? ReadFile(url) : Fetch(url);
             var response = new LoadUrlAsyncResponse(page.Error, page.Status);
             if (!IsCurrent(id)) return response;
@@ -141,16 +166,15 @@ namespace CefSharp.Internals
                         historyIndex = history.Count - 1;
                     }
                 }
-                Events.OnAddressChanged(new AddressChangedEventArgs(page.Url));
                 var title = Regex.Match(source, "<title>(.*?)</title>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-                Events.OnTitleChanged(new TitleChangedEventArgs(title.Success ? WebUtility.HtmlDecode(title.Groups[1].Value.Trim()) : page.Url));
-                if (!IsCurrent(id)) return response;
+                Raise(id, () => Events.OnAddressChanged(new AddressChangedEventArgs(page.Url)));
+                Raise(id, () => Events.OnTitleChanged(new TitleChangedEventArgs(title.Success ? WebUtility.HtmlDecode(title.Groups[1].Value.Trim()) : page.Url)));
                 if (page.Error == CefErrorCode.None)
-                    Events.OnFrameLoadEnd(new FrameLoadEndEventArgs(this, page.Url, page.Status));
+                    Raise(id, () => Events.OnFrameLoadEnd(new FrameLoadEndEventArgs(this, page.Url, page.Status)));
                 else
-                    Events.OnLoadError(new LoadErrorEventArgs(this, this, page.Error, page.ErrorText, page.Url));
+                    Raise(id, () => Events.OnLoadError(new LoadErrorEventArgs(this, this, page.Error, page.ErrorText, page.Url)));
             }
-            if (IsCurrent(id)) Events.OnLoadingStateChange(new LoadingStateChangedEventArgs(CanGoBack, CanGoForward, false));
+            Raise(id, () => Events.OnLoadingStateChange(new LoadingStateChangedEventArgs(CanGoBack, CanGoForward, false)));
             return response;
         }
 
