@@ -126,21 +126,24 @@ namespace CefSharp.WinForms.Example
         public void SetConfig(string Config, string jsonTags, string language)
         {
             this.jsonTags = jsonTags;
+            bridger.Config = string.IsNullOrEmpty(Config)? "{}": Config;
+            bridger.JsonSelectTags = jsonTags;
+            bridger.Language = language;
         }
         public string GetConfig()
         {
-            // Returns a fixed string; the live config is only sent out through Config_Changed.
-            return "config";
+            return bridger.Config;
         }
         /// <summary>
-        /// Does nothing; the page keeps the tag list it was given when the control was built.
+        /// The page reads the new list through GetTags.
         /// </summary>
         public void UpdateAllTags(string jsonTags)
         {
+            bridger.JsonAllTags = jsonTags;
         }
         public string GetSelectedTags()
         {
-            return jsonTags;
+            return bridger.JsonSelectTags;
         }
 
         public void SetValidScript(string validScript)

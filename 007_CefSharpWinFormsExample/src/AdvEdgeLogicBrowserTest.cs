@@ -12,8 +12,7 @@ namespace CefSharp.WinForms.Example
     public partial class AdvEdgeLogicBrowserTest : UserControl,IEdgeLogic
     {
         /// <summary>
-        /// Text-field mirror of the JSON tag values; SetConfig writes it and GetSelectedTags
-        /// returns it, and the page never updates it.
+        /// The selected tags the host last gave through SetConfig.
         /// </summary>
         public string jsonTags = "";
         /// <summary>
@@ -150,25 +149,26 @@ namespace CefSharp.WinForms.Example
         public void SetConfig(string Config, string jsonTags, string language)
         {
             this.jsonTags = jsonTags;
+            bridger.Config = string.IsNullOrEmpty(Config)? "{}": Config;
+            bridger.JsonSelectTags = jsonTags;
+            bridger.Language = language;
+            txtConfig.Text = bridger.Config;
+            txtTags.Text = bridger.JsonSelectTags;
         }
-        /// <summary>
-        /// Returns a fixed string, not the bridge's current config.
-        /// </summary>
         public string GetConfig()
         {
-            return "config";
+            return bridger.Config;
         }
         /// <summary>
-        /// Only shows the text in txtTags; bridger.JsonAllTags, which the page reads through
-        /// GetTags, is left unchanged.
+        /// The page reads the new list through GetTags.
         /// </summary>
         public void UpdateAllTags(string jsonTags)
         {
-            txtTags.Text = jsonTags;
+            bridger.JsonAllTags = jsonTags;
         }
         public string GetSelectedTags()
         {
-            return jsonTags;
+            return bridger.JsonSelectTags;
         }
 
         public void SetValidScript(string validScript)

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 namespace CefSharp.WinForms.Example
 {
     /// <summary>
-    /// Async sample object; it is not registered with either browser control shown.
+    /// Async sample object; AdvWebBrowser registers it as "asyncBridge".
     /// </summary>
     public class AsyncJsBridge
     {

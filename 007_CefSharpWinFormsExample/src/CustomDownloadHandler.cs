@@ -72,9 +72,9 @@ namespace CefSharp.WinForms.Example
 
         private string GetNewFileName(string fullPath, int index)
         {
-            // Splits at the last dot anywhere in the path, so "C:\a.b\file" becomes
-            // "C:\a(1).b\file".
-            if (fullPath.LastIndexOf(".") >= 0)
+            // Numbers the name before the file's own extension, so "C:\a.b\file" becomes
+            // "C:\a.b\file(1)" and "C:\a.b\file.csv" becomes "C:\a.b\file(1).csv".
+            if (Path.HasExtension(fullPath))
             {
                 string FileName = fullPath.Substring(0, fullPath.LastIndexOf("."));
                 string ext = fullPath.Substring(fullPath.LastIndexOf(".") + 1);
