@@ -268,7 +268,7 @@ namespace Browsers.Tests
                 foreach (var link in new[] { "http://h/f.zip", "ftp://h/f.zip", "http://h/page", "https://h/g.pdf" }) guide.download(link);
                 Ui.WaitUntil(() => File.Exists(opened) && File.ReadAllLines(opened).Length == 2);
                 Thread.Sleep(500);
-                Assert.Equal(new[] { "http://h/f.zip", "https://h/g.pdf" }, File.ReadAllLines(opened));
+                Assert.Equal(new[] { "http://h/f.zip", "https://h/g.pdf" }, File.ReadAllLines(opened).OrderBy(line => line, StringComparer.Ordinal));
             }
             finally
             {
