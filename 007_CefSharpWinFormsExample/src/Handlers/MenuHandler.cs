@@ -1,5 +1,3 @@
-using CefSharp.Example;
-
 namespace CefSharp.WinForms.Example.Handlers
 {
     /// <summary>
@@ -20,11 +18,7 @@ namespace CefSharp.WinForms.Example.Handlers
             {
                 return false;
             }
-            chromiumWebBrowser.OnUiThread(() =>
-            {
-                browser.GetHost().ShowDevTools();
-                return true;
-            });
+            browser.GetHost().ShowDevTools();
             return true;
         }
     }
