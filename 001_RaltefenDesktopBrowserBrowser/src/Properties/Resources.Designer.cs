@@ -1,3 +1,4 @@
+#nullable enable
 namespace Raltefen.Desktop.Browser.Properties;
 
 /// <summary>
