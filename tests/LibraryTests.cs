@@ -75,15 +75,15 @@ namespace Browsers.Tests
         }
 
         [Fact]
-        public void InjectCodeSettingsAreTheSameWhenAllButTheCodeMatch()
+        public void InjectCodeSettingsAreTheSameOnlyWhenEverythingMatches()
         {
             Func<InjectCodeSettings> make = () => new InjectCodeSettings { IsOnlyForMainFrame = true, IsReThrowErrors = true, InjectUrl = "http://a/", JsCode = "1" };
             var settings = make();
 
             Assert.False(settings.IsSame(null));
+            Assert.True(settings.IsSame(make()));
             var otherCode = make();
             otherCode.JsCode = "2";
-            Assert.True(settings.IsSame(otherCode));
 
             var otherFrame = make();
             otherFrame.IsOnlyForMainFrame = false;
@@ -91,7 +91,7 @@ namespace Browsers.Tests
             otherErrors.IsReThrowErrors = false;
             var otherUrl = make();
             otherUrl.InjectUrl = "http://b/";
-            Assert.All(new[] { otherFrame, otherErrors, otherUrl }, other => Assert.False(settings.IsSame(other)));
+            Assert.All(new[] { otherCode, otherFrame, otherErrors, otherUrl }, other => Assert.False(settings.IsSame(other)));
         }
 
         [Fact]

@@ -37,8 +37,8 @@ namespace CefSharp
             if (IsReThrowErrors != another.IsReThrowErrors) return false;
             // Ordinal comparison; two null urls are equal.
             if (InjectUrl != another.InjectUrl) return false;
+            if (JsCode != another.JsCode) return false;
 
-            // JsCode is not compared, so settings that differ only in code count as the same.
             return true;
         }
     }
