@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using CefSharp;
 using CefSharp.MinimalExample.WinForms;
@@ -14,6 +15,7 @@ namespace Browsers.Tests
     public class PortalTests : IDisposable
     {
         private const string ListTitle = "Danh sách hồ sơ KCB";
+        private const string Search = "document.getElementById('bt_TimKiem').click()";
         private readonly string recordsFile = Path.GetTempFileName();
         private readonly TextWriter console = Console.Out;
         private readonly StringWriter output = new StringWriter();
@@ -35,7 +37,7 @@ namespace Browsers.Tests
             form = Ui.Invoke(() => new BrowserForm());
             Ui.Invoke(form.Show);
             browser = Ui.Invoke(() => Find<Control>("toolStripContainer").Controls.OfType<ToolStripContentPanel>().Single().Controls.OfType<ChromiumWebBrowser>().Single());
-            Ui.WaitUntil(() => form.Text == ListTitle && Find<RadioButton>("radioPage20").Enabled);
+            Ui.WaitUntil(() => form.Text == ListTitle && Find<RadioButton>("radioPage20").Enabled && output.ToString().Contains(Search));
         }
 
         public void Dispose()
@@ -61,14 +63,22 @@ namespace Browsers.Tests
             Ui.Post(() => Find<Button>("button1").PerformClick());
         }
 
+        /// <summary>
+        /// A batch run ends by searching the list again, after the one search that the list's load sent.
+        /// </summary>
+        private void WaitForTheRunToEndWithASearch()
+        {
+            Ui.WaitUntil(() => Regex.Matches(output.ToString(), Regex.Escape(Search)).Count == 2, 20000);
+        }
+
         [Fact]
         public void TheDashboardIsSkippedToTheListWhereThePageSizesStayEnabledUntilItIsLeft()
         {
             Assert.Equal(address + "/DanhSachHSKCB/Index", browser.Address);
             var scripts = output.ToString();
-            Assert.Contains("document.getElementById('cb_TrangThaiHS_I').Click()", scripts);
+            Assert.Contains("document.getElementById('cb_TrangThaiHS_I').click()", scripts);
             Assert.Contains("document.getElementById('cb_TrangThaiHS_DDD_L_LBI1T0').click()", scripts);
-            Assert.Contains("document.getElementById('bt_TimKiem').click()", scripts);
+            Assert.Contains(Search, scripts);
 
             browser.Load(address + "/elsewhere");
             Ui.WaitUntil(() => form.Text == "Không tìm thấy" && !Find<RadioButton>("radioPage500").Enabled);
@@ -78,16 +88,18 @@ namespace Browsers.Tests
         public void DuplicatesOnlyDeletesEveryDuplicateOnTheList()
         {
             Delete("Radio_Loi1");
-            Ui.WaitUntil(() => Find<Label>("Info").Text == "Info: Đã xóa 2 hồ sơ");
+            WaitForTheRunToEndWithASearch();
+            Assert.Equal("Info: Đã xóa 2 hồ sơ", Ui.Invoke(() => Find<Label>("Info").Text));
             Assert.Equal(new[] { "2", "3", "5" }, portal.RecordIds);
         }
 
         [Fact]
-        public void ErrorsOnlyDeletesTheRecordsWhosePopupShowsNoKnownError()
+        public void ErrorsOnlyDeletesTheRecordsWhosePopupShowsAnError()
         {
             Delete("Radio_Loi2");
-            Ui.WaitUntil(() => portal.RecordIds.Count == 3, 20000);
-            Assert.Equal(new[] { "1", "2", "4" }, portal.RecordIds);
+            WaitForTheRunToEndWithASearch();
+            Assert.Equal("Info: Đã xóa 3 hồ sơ", Ui.Invoke(() => Find<Label>("Info").Text));
+            Assert.Equal(new[] { "3", "5" }, portal.RecordIds);
         }
 
         [Fact]

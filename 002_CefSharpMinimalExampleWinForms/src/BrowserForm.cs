@@ -42,7 +42,7 @@ namespace CefSharp.MinimalExample.WinForms
             {
                 // This runs on every main-frame load, including pages without these elements.
                 // There the script fails inside the page and nothing reaches this code.
-                args.Frame.ExecuteJavaScriptAsync("document.getElementById('cb_TrangThaiHS_I').Click()", "about:blank", 1);
+                args.Frame.ExecuteJavaScriptAsync("document.getElementById('cb_TrangThaiHS_I').click()", "about:blank", 1);
                 // The status filter item is picked before the search button is clicked, so the
                 // first list shown is already filtered.
                 args.Frame.ExecuteJavaScriptAsync("document.getElementById('cb_TrangThaiHS_DDD_L_LBI1T0').click()", "about:blank", 1);
@@ -279,7 +279,7 @@ namespace CefSharp.MinimalExample.WinForms
                                 }
 
                             }
-                            else if (loi == "" && Radio_Loi2.Checked)
+                            else if (loi != "" && Radio_Loi2.Checked)
                             {
                                 Boolean kq = XoaHs(ID);
                                 if (kq)
@@ -293,12 +293,12 @@ namespace CefSharp.MinimalExample.WinForms
                     // This blocks the UI for five seconds before the search is re-run to reload
                     // the list.
                     System.Threading.Thread.Sleep(5000);
-                    browser.GetBrowser().MainFrame.ExecuteJavaScriptAsync("document.getElementById('bt_TimKiem').fireEvent('OnClick')", "about:blank", 1);
+                    browser.GetBrowser().MainFrame.ExecuteJavaScriptAsync("document.getElementById('bt_TimKiem').click()", "about:blank", 1);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                Msgbox("Xóa thất bại: " + ex.Message);
             }
         }
 
@@ -344,9 +344,9 @@ namespace CefSharp.MinimalExample.WinForms
                     
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                Msgbox("Xóa thất bại: " + ex.Message);
             }
         }
         private string GetLoi(string ID)
