@@ -19,7 +19,8 @@ namespace Browsers.Tests
 
         public EdgeLogicTests()
         {
-            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            // The controls find their page in the program's folder, not in the current one.
+            Environment.CurrentDirectory = Path.GetTempPath();
         }
 
         public void Dispose()
@@ -86,7 +87,7 @@ namespace Browsers.Tests
             {
                 var browser = BrowserIn(control);
                 Ui.WaitUntil(() => browser.GetMainFrame().GetSourceAsync().Result.Contains("<title>EdgeLogic</title>"));
-                Assert.Equal("file:///./EdgeLogic/index.html", browser.Address);
+                Assert.Equal(new Uri(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EdgeLogic", "index.html")).AbsoluteUri, browser.Address);
                 var page = Page(control);
                 Assert.Equal(new[] { "{}", "[\"s\"]", "[\"a\",\"s\"]", "de-DE" }, Ui.Invoke(() => new[] { page.LoadConfig(), page.LoadSelectTags(), page.GetTags(), page.GetCurrentLanguage() }));
             }

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using CefSharp;
 using CefSharp.Example;
@@ -30,7 +31,7 @@ namespace CefSharp.WinForms.Example
         /// </summary>
         public AdvEdgeLogicBrowser(string Config, string jsonSelectTags,string jsonAllTags,string language)
         {
-            string url = "file:///./EdgeLogic/index.html";
+            string url = new Uri(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EdgeLogic", "index.html")).AbsoluteUri;
 
             //初始化绑定对象
             bridger.Config = string.IsNullOrEmpty(Config)? "{}": Config;
@@ -46,7 +47,9 @@ namespace CefSharp.WinForms.Example
             if (!Cef.IsInitialized)
             {
                 CefSettings settings = new CefSettings();
+#if DEBUG
                 settings.RemoteDebuggingPort = 55555;
+#endif
                 settings.FocusedNodeChangedEnabled = true;
                 settings.Locale = language;
                 if (!Cef.Initialize(settings))

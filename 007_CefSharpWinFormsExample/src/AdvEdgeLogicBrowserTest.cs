@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using CefSharp;
 using CefSharp.Example;
@@ -37,7 +38,7 @@ namespace CefSharp.WinForms.Example
         /// </summary>
         public AdvEdgeLogicBrowserTest(string Config, string jsonSelectTags,string jsonAllTags,string language)
         {
-            string url = "file:///./EdgeLogic/index.html";
+            string url = new Uri(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EdgeLogic", "index.html")).AbsoluteUri;
 
             //初始化绑定对象
             bridger.Config = string.IsNullOrEmpty(Config)? "{}": Config;
