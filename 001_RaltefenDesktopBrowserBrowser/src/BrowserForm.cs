@@ -164,6 +164,7 @@ public class BrowserForm : Form
             {
                 // Теперь загрузка завершена
                 Controls.Remove(overlay);
+                overlay.Dispose();
             });
             // The handler unsubscribes itself, so the overlay is removed only once and later
             // navigations are ignored.
