@@ -80,6 +80,7 @@ namespace Browser
                 osk.Kill();
                 return;
             }
+            osk?.Dispose();
             osk = new Process();
             osk.StartInfo = new ProcessStartInfo(@"osk.exe");
             osk.Start();
