@@ -1,4 +1,4 @@
-// Stand-in for the health-insurance portal that 002 works on (stubs/Portal): the real portal can't be had here.
+// Stand-in for the health-insurance portal that the record cleaner works on (stubs/Portal): the real portal can't be had here.
 // A small HTTP server on a loopback port with the records of a text file, one "ID state" per line, the state
 // being duplicate, error or none. It serves the record list, each record's error popup and its deletion, to a
 // session that "/" opened with a cookie.

@@ -1,4 +1,4 @@
-// Stand-in for the health-insurance portal that 002 works on (stubs/Portal): its start.
+// Stand-in for the health-insurance portal that the record cleaner works on (stubs/Portal): its start.
 using System;
 using System.Threading;
 
