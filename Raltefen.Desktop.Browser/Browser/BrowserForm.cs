@@ -294,7 +294,7 @@ public class BrowserForm : Form
         // Sent by another instance to bring this window back. A minimized window returns to
         // Maximized when TopMost is set, because only ToggleFullScreen sets it, and to Normal
         // otherwise. The message still reaches base.WndProc afterwards.
-        if (m.Msg == 0x8001) // WM_APP + 1
+        if (m.Msg == NativeMethods.WmAppRestore)
         {
             if (WindowState == FormWindowState.Minimized)
             {
