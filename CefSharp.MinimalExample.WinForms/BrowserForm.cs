@@ -355,10 +355,10 @@ namespace CefSharp.MinimalExample.WinForms
             // portal session signed in through the browser. Reading Result blocks the calling UI
             // thread until the cookie visit finishes.
             Task<System.Collections.Generic.List<CefSharp.Cookie>> wait = Cef.GetGlobalCookieManager().VisitAllCookiesAsync();
-            string tqlc = "";
+            string cookieHeader = "";
             foreach (Cookie cookie in wait.Result)
             {
-                tqlc = tqlc + cookie.Name + "=" + cookie.Value + "; ";
+                cookieHeader = cookieHeader + cookie.Name + "=" + cookie.Value + "; ";
             }
             WinHttp.WinHttpRequest _Request = new WinHttp.WinHttpRequest();
 
@@ -373,7 +373,7 @@ namespace CefSharp.MinimalExample.WinForms
             _Request.Open("POST", url, false);
             // This drops the trailing "; ". With no cookies the string is empty, and Substring(0,
             // -2) throws ArgumentOutOfRangeException.
-            _Request.SetRequestHeader("Cookie", tqlc.Substring(0, tqlc.Length - 2));
+            _Request.SetRequestHeader("Cookie", cookieHeader.Substring(0, cookieHeader.Length - 2));
 
             _Request.Send(Type.Missing);
             int status = _Request.Status;
@@ -399,10 +399,10 @@ namespace CefSharp.MinimalExample.WinForms
         private string GetLoi2(string ID)
         {
             Task<System.Collections.Generic.List<CefSharp.Cookie>> wait = Cef.GetGlobalCookieManager().VisitAllCookiesAsync();
-            string tqlc = "";
+            string cookieHeader = "";
             foreach (Cookie cookie in wait.Result)
             {
-                tqlc = tqlc + cookie.Name + "=" + cookie.Value + "; ";
+                cookieHeader = cookieHeader + cookie.Name + "=" + cookie.Value + "; ";
             }
             WinHttp.WinHttpRequest _Request = new WinHttp.WinHttpRequest();
 
@@ -410,7 +410,7 @@ namespace CefSharp.MinimalExample.WinForms
             string url = portal + "/DanhSachHSKCB/PopupLoiHSPartial?&DXCallbackName=PopupLoiHS&DXCallbackArgument=c0%3A-1%3B%5Bobject+Object%5D&ID=" + ID + "&windowIndex=-1";
 
             _Request.Open("POST", url, false);
-            _Request.SetRequestHeader("Cookie", tqlc.Substring(0, tqlc.Length - 2));
+            _Request.SetRequestHeader("Cookie", cookieHeader.Substring(0, cookieHeader.Length - 2));
 
             _Request.Send(Type.Missing);
             int status = _Request.Status;
@@ -432,10 +432,10 @@ namespace CefSharp.MinimalExample.WinForms
         private Boolean XoaHs(string ID)
         {
             Task<System.Collections.Generic.List<CefSharp.Cookie>> wait = Cef.GetGlobalCookieManager().VisitAllCookiesAsync();
-            string tqlc = "";
+            string cookieHeader = "";
             foreach (Cookie cookie in wait.Result)
             {
-                tqlc = tqlc + cookie.Name + "=" + cookie.Value + "; ";
+                cookieHeader = cookieHeader + cookie.Name + "=" + cookie.Value + "; ";
             }
             WinHttp.WinHttpRequest _Request = new WinHttp.WinHttpRequest();
 
@@ -445,7 +445,7 @@ namespace CefSharp.MinimalExample.WinForms
             string url = portal + "/DanhSachHSKCB/DeleteHS?Id=" + ID;
 
             _Request.Open("POST", url, false);
-            _Request.SetRequestHeader("Cookie", tqlc.Substring(0, tqlc.Length - 2));
+            _Request.SetRequestHeader("Cookie", cookieHeader.Substring(0, cookieHeader.Length - 2));
 
             _Request.Send(Type.Missing);
             int status = _Request.Status;
@@ -465,10 +465,10 @@ namespace CefSharp.MinimalExample.WinForms
         private Boolean XoaHs2(string ID)
         {
             Task<System.Collections.Generic.List<CefSharp.Cookie>> wait = Cef.GetGlobalCookieManager().VisitAllCookiesAsync();
-            string tqlc = "";
+            string cookieHeader = "";
             foreach (Cookie cookie in wait.Result)
             {
-                tqlc = tqlc + cookie.Name + "=" + cookie.Value + "; ";
+                cookieHeader = cookieHeader + cookie.Name + "=" + cookie.Value + "; ";
             }
             WinHttp.WinHttpRequest _Request = new WinHttp.WinHttpRequest();
 
@@ -477,7 +477,7 @@ namespace CefSharp.MinimalExample.WinForms
             string url = portal + "/DanhSachHSKCB/DeleteHS?Id=" + ID;
 
             _Request.Open("POST", url, false);
-            _Request.SetRequestHeader("Cookie", tqlc.Substring(0, tqlc.Length - 2));
+            _Request.SetRequestHeader("Cookie", cookieHeader.Substring(0, cookieHeader.Length - 2));
 
             _Request.Send(Type.Missing);
             int status = _Request.Status;
